@@ -97,6 +97,8 @@ namespace DradeRen.ZALRINEX.RealeaseNote.Tests
             Assert.False(notes.LoadReleaseNoteFile(Path.Combine(_folder, "missing.xml"), Key));
             Assert.False(notes.LoadReleaseNoteFile("", Key));
             Assert.False(notes.LoadReleaseNoteFile(_file, "other"));
+            Assert.False(notes.IsReleaseFileLoaded);
+            Assert.False(notes.AddReleaseNote("1.0.0", Text("x")));
 
             string text = File.ReadAllText(_file);
             Assert.Contains("en b", text);

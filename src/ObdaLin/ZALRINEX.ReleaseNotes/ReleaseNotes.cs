@@ -104,6 +104,7 @@ namespace DradeRen.ZALRINEX.RealeaseNote
                 _releaseFileLoaded = true;
                 if (CheckFileValidity(key) == false)
                 {
+                    _releaseFileLoaded = false;
                     _myReleaseNoteFile = new ReleaseNoteFile();
                     return false;
                 }
