@@ -242,30 +242,30 @@ namespace DradeRen.ZALRINEX.RealeaseNote
         public VersionNumber FindVersionFromString(string Version)
         {
             VersionNumber v = new VersionNumber();
-            int iMax = 0;
-            int iMin = 0;
+            int iMajor = 0;
+            int iMinor = 0;
             int iRel = 0;
 
             if (string.IsNullOrWhiteSpace(Version))
                 return v;
 
-            string[] toto = Version.Split('.');
+            string[] parts = Version.Split('.');
 
-            if (toto.Count() >= 3)
+            if (parts.Count() >= 3)
             {
-                if (int.TryParse(toto[2], out iRel) == false)
+                if (int.TryParse(parts[2], out iRel) == false)
                     iRel = 0;
             }
-            if (toto.Count() >= 2)
+            if (parts.Count() >= 2)
             {
-                if (int.TryParse(toto[1], out iMin) == false)
-                    iMin = 0;
+                if (int.TryParse(parts[1], out iMinor) == false)
+                    iMinor = 0;
             }
-            if (int.TryParse(toto[0], out iMax) == false)
-                iMax = 0;
+            if (int.TryParse(parts[0], out iMajor) == false)
+                iMajor = 0;
             
 
-            return new VersionNumber(iMax, iMin, iRel);
+            return new VersionNumber(iMajor, iMinor, iRel);
         }
         #endregion
 
