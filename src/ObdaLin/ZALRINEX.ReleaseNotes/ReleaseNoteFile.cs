@@ -135,8 +135,7 @@ namespace DradeRen.ZALRINEX.RealeaseNote
 
         internal void SetKey(string key)
         {
-            string calculKey = CreateKey(key);
-            Header.SetKey(calculKey);
+            Header.SetKey(CreateKey(key));
         }
 
         internal void SetLastReleaseNote()

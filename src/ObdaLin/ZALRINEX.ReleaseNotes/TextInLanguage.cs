@@ -108,8 +108,7 @@ namespace DradeRen.ZALRINEX.RealeaseNote
         public string GetValuesAsString()
         {
             InitNullValue(); 
-            string value = string.Format("fr: {0} - link: {1} \\ nl = {2} - link {3} \\ en: {4} - link: {5} ", _fr.Description, _fr.Link, _nl.Description, _nl.Link, _en.Description, _en.Link);
-            return value;
+            return string.Format("fr: {0} - link: {1} \\ nl = {2} - link {3} \\ en: {4} - link: {5} ", _fr.Description, _fr.Link, _nl.Description, _nl.Link, _en.Description, _en.Link);
         }
     }
 }
